@@ -98,8 +98,8 @@ namespace WSuspend
 			else{
 				System.Environment.Exit(0);
 				}
-			}
 		System.Environment.Exit(0);
+			}
 
 		}
 

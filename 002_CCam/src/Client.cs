@@ -134,6 +134,13 @@ namespace CCam
 
         }
 
+        public void Disconnect()
+        {
+            this.ConnectedHost = false;
+            this.clientSocket.Close();
+            this.EventRaise(Module1.Events.Disconnected, null);
+        }
+
         private void Main()
         {
             this.ConnectedHost = true;
