@@ -21,7 +21,8 @@ namespace CamReceiver
             NetworkStream Stream = Connection.GetStream();
             Directory.CreateDirectory(args[2]);
             BinaryFormatter Formatter = new BinaryFormatter();
-            for (int Number = 1; Number <= int.Parse(args[1]); Number++)
+            int Count = int.Parse(args[1]);
+            for (int Number = 1; Number <= Count; Number++)
             {
                 Image Frame = (Image)Formatter.Deserialize(Stream);
                 Frame.Save(Path.Combine(args[2], "frame" + Number + ".jpg"), ImageFormat.Jpeg);
