@@ -73,7 +73,7 @@ public class GetOSInfoTests
     [InlineData("6.0.6002", "2", "WindowsServer2008")]
     [InlineData("6.1.7601", "1", "Windows7")]
     [InlineData("10.0.19045", "1", "Windows10")]
-    [InlineData("10.0.17763", "3", "UnKnown")]
+    [InlineData("10.0.14393", "3", "WindowsServer2016")]
     public void EditionComesFromVersionAndProductType(string Version, string ProductType, string Edition)
     {
         string Registry = Run("Version=" + Version + "\nProductType=" + ProductType + "\n", "wclient");

@@ -118,9 +118,10 @@ namespace CCam
             {
                 this.clientSocket.Connect(IP, Port);
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-
+                if (this.errEncounterEvent != null)
+                    this.errEncounterEvent(ex);
             }
             if (this.clientSocket.Connected == true)
             {
@@ -156,9 +157,14 @@ namespace CCam
 
                         System.IO.MemoryStream imgStream = new System.IO.MemoryStream();
                         returnedFrame.Save(imgStream, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        imgStream.Position = 0;
 
                         System.Drawing.Image image = System.Drawing.Image.FromStream(imgStream);
-                        if (this.SendImage(image) == false)
+                        bool imageSent = this.SendImage(image);
+                        image.Dispose();
+                        imgStream.Dispose();
+                        returnedFrame.Dispose();
+                        if (imageSent == false)
                             break;
                         System.Threading.Thread.Sleep(checked((int)System.Math.Round((1000d / this.CameraFPS))));
                     }

@@ -173,11 +173,12 @@ namespace GetOSInfo
 				string keyvalue_name = "Port";
 				// The cast needs Port to be stored as a string value. A DWORD or a missing value
 				// throws here, and the default 17777 set above is kept.
-				string keyvalue = (string)rKey.GetValue(keyvalue_name);
+				object keyvalue_object = rKey.GetValue(keyvalue_name);
+				rKey.Close();
+				string keyvalue = (string)keyvalue_object;
 				
 				// If the text is not a valid integer, int.Parse throws and LocalPort keeps 17777.
 				LocalPort = int.Parse(keyvalue);
-				rKey.Close();
 			}
 			catch
 			{
@@ -522,6 +523,10 @@ namespace GetOSInfo
 			if ((osMajorVersion == "10") && (osMinorVersion == "0") && (osProductType == "1"))
 			{
 				osEdition = "Windows10";
+			}
+			if ((osMajorVersion == "10") && (osMinorVersion == "0") && (osProductType != "1"))
+			{
+				osEdition = "WindowsServer2016";
 			}
 
 			// クライアントのレジストリにOSの情報をセットする
