@@ -171,10 +171,10 @@ namespace GetOSInfo
 
 				Microsoft.Win32.RegistryKey rKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyname);
 				string keyvalue_name = "Port";
-				// The cast needs Port to be stored as a string value. A DWORD or a missing value
-				// throws here, and the default 17777 set above is kept.
 				object keyvalue_object = rKey.GetValue(keyvalue_name);
 				rKey.Close();
+				// The cast needs Port to be stored as a string value. A DWORD or a missing value
+				// throws here, and the default 17777 set above is kept.
 				string keyvalue = (string)keyvalue_object;
 				
 				// If the text is not a valid integer, int.Parse throws and LocalPort keeps 17777.
