@@ -139,7 +139,7 @@ namespace CCam
         {
             this.ConnectedHost = false;
             this.clientSocket.Close();
-            this.EventRaise(Module1.Events.Disconnected, null);
+            this.EventRaise(ClientEvents.Events.Disconnected, null);
         }
 
         private void Main()
@@ -194,24 +194,24 @@ namespace CCam
             }
         }
 
-        private void EventRaise(Module1.Events e, object Arg)
+        private void EventRaise(ClientEvents.Events e, object Arg)
         {
             this.Context.Post(delegate(object eArg)
             {
-                this.EventHandler((eArg as Module1.EventArgs));
-            }, new Module1.EventArgs(e, Arg));
+                this.EventHandler((eArg as ClientEvents.EventArgs));
+            }, new ClientEvents.EventArgs(e, Arg));
         }
 
-        private void EventHandler(Module1.EventArgs e)
+        private void EventHandler(ClientEvents.EventArgs e)
         {
-            switch ((e.EventT))
+            switch ((e.EventType))
             {
-                case Module1.Events.Connected:
+                case ClientEvents.Events.Connected:
                     if (this.ConnectedEvent != null)
                         this.ConnectedEvent();
                     break;
 
-                case Module1.Events.Disconnected:
+                case ClientEvents.Events.Disconnected:
                     if (this.DisconnectedEvent != null)
                         this.DisconnectedEvent();
                     break;

@@ -1,6 +1,6 @@
 namespace CCam
 {
-    public static class Module1
+    public static class ClientEvents
     {
         public enum Events
         {
@@ -10,11 +10,11 @@ namespace CCam
 
         public class EventArgs
         {
-            public Events EventT;
+            public Events EventType;
 
-            public EventArgs(Events EventT, object Arg)
+            public EventArgs(Events EventType, object Arg)
             {
-                this.EventT = EventT;
+                this.EventType = EventType;
             }
         }
     }
