@@ -147,7 +147,7 @@ namespace CCam
             this.ConnectedHost = true;
             this.netStream = this.clientSocket.GetStream();
 
-            while (this.clientSocket.Connected == true & this.ConnectedHost == true)
+            while (this.clientSocket.Connected == true && this.ConnectedHost == true)
             {
                 if (this.Cam.Running)
                 {
@@ -166,7 +166,7 @@ namespace CCam
                         returnedFrame.Dispose();
                         if (imageSent == false)
                             break;
-                        System.Threading.Thread.Sleep(checked((int)System.Math.Round((1000d / this.CameraFPS))));
+                        System.Threading.Thread.Sleep(checked((int)System.Math.Round(1000d / this.CameraFPS)));
                     }
                     catch (System.Exception)
                     {
@@ -198,13 +198,13 @@ namespace CCam
         {
             this.Context.Post(delegate(object eArg)
             {
-                this.EventHandler((eArg as ClientEvents.EventArgs));
+                this.EventHandler(eArg as ClientEvents.EventArgs);
             }, new ClientEvents.EventArgs(e, Arg));
         }
 
         private void EventHandler(ClientEvents.EventArgs e)
         {
-            switch ((e.EventType))
+            switch (e.EventType)
             {
                 case ClientEvents.Events.Connected:
                     if (this.ConnectedEvent != null)
