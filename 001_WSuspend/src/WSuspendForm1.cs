@@ -85,8 +85,7 @@ namespace WSuspend
 			// Element 0 is the program path, so a length of two means exactly one switch was
 			// given.
 			string[] cmds = System.Environment.GetCommandLineArgs();
-			int cmdlen = cmds.Length;
-			if(cmdlen == 2){
+			if(cmds.Length == 2){
 				string cmd = cmds[1];
 				// The match is exact and case-sensitive, so "/suspend" reaches the exit below.
 				if(cmd == "/SUSPEND"){

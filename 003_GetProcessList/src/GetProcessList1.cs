@@ -66,8 +66,7 @@ namespace GetProcessList {
 			LocalComputerName = Dns.GetHostName();
 
 			//application directory
-			String str = Application.ExecutablePath;
-			AppDirectory = Path.GetDirectoryName(str);
+			AppDirectory = Path.GetDirectoryName(Application.ExecutablePath);
 
 			SystemDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System);
 
