@@ -451,15 +451,15 @@ namespace GetOSInfo
 			// Windowsのバージョンから、osMajorVersion、osMinorVersionを設定する
 			if( osVersion != "" )
 			{
-				string str2 = osVersion;
-				int index = str2.IndexOf(".");
+				string versionRest = osVersion;
+				int index = versionRest.IndexOf(".");
 				
-				osMajorVersion = str2.Substring(0, index);
+				osMajorVersion = versionRest.Substring(0, index);
 				
-				str2 = str2.Substring(index+1);
-				index = str2.IndexOf(".");
+				versionRest = versionRest.Substring(index+1);
+				index = versionRest.IndexOf(".");
 				
-				osMinorVersion = str2.Substring(0, index);
+				osMinorVersion = versionRest.Substring(0, index);
 			}
 			
 			// Windows Versionから、OSのエディションを設定する
