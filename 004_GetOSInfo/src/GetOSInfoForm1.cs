@@ -173,8 +173,9 @@ namespace GetOSInfo
 				string keyvalue_name = "Port";
 				object keyvalue_object = rKey.GetValue(keyvalue_name);
 				rKey.Close();
-				// The cast needs Port to be stored as a string value. A DWORD or a missing value
-				// throws here, and the default 17777 set above is kept.
+				// The cast needs Port to be stored as a string value, so a DWORD throws here. A
+				// missing value passes as null and int.Parse throws below. Either way the default
+				// 17777 set above is kept.
 				string keyvalue = (string)keyvalue_object;
 				
 				// If the text is not a valid integer, int.Parse throws and LocalPort keeps 17777.
